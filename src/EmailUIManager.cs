@@ -15,7 +15,7 @@ public class EmailUIManager : MonoBehaviour
     public Text LinkText;
     public Text PopupText1;
     public Text PopupText2 ;
-    public WorldItem gameItem;
+    public gameProtobuf.WorldItem gameItem;
     private string pass = "[PASS]";
     private string fail = "[FAIL]";
     public Text ResultContent;
@@ -31,7 +31,7 @@ public class EmailUIManager : MonoBehaviour
 
         ReportBtn.onClick.AddListener(() => { CheckAnswer(true); });
 
-        gameItem = new WorldItem
+        gameItem = new gameProtobuf.WorldItem
         {
             IsMalicious = true
         };
@@ -50,7 +50,7 @@ public class EmailUIManager : MonoBehaviour
     {
     }
 
-    private void SetContent(WorldItem target)
+    private void SetContent(gameProtobuf.WorldItem target)
     {
         gameItem = target;
         foreach (var dict in target.Dialog)

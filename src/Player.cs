@@ -17,6 +17,12 @@ public class Player : NetworkBehaviour
 
     public static Player Instance;
 
+    // Mirror's weaver generates these setters of the [SyncVar] fields; with no weaver they stand
+    // here and set the fields.
+    public string NetworkplayerName { get { return playerName; } set { playerName = value; } }
+    public string NetworkplayerId { get { return playerId; } set { playerId = value; } }
+    public bool NetworkplayerExists { get { return playerExists; } set { playerExists = value; } }
+
     public static event Action<Player, string> OnMessage;
     public static event Action<Player, bool> OnCheck;
     public static event Action<Player, PlayerPackage> OnNewGameCreate;

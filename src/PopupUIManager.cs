@@ -11,7 +11,7 @@ public class PopupUIManager : MonoBehaviour
 
     public Button ExitBtn;
     public Button SubmitBtn;
-    public WorldItem gameItem;
+    public gameProtobuf.WorldItem gameItem;
 
     public ComputerUIManager computerUIManager;
 	public Dropdown dropDown;
@@ -24,6 +24,7 @@ public class PopupUIManager : MonoBehaviour
     {
         ExitBtn.onClick.AddListener(delegate { CloseMenu(); });
         SubmitBtn.onClick.AddListener(delegate { CheckAnswer(); });
+        SetContent(gameItem);
     }
 
     // Update is called once per frame
@@ -31,7 +32,7 @@ public class PopupUIManager : MonoBehaviour
     {
     }
 
-    void SetContent(WorldItem target)
+    void SetContent(gameProtobuf.WorldItem target)
     {
         gameItem = target;
 

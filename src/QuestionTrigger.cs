@@ -16,7 +16,7 @@ public class QuestionTrigger : MonoBehaviour
         {
             return;
         }
-        Transform questionBoxTransform = gameUI.transform.Find("QuestionBox");
+        UnityEngine.Transform questionBoxTransform = gameUI.transform.Find("QuestionBox");
         if (questionBoxTransform == null)
         {
             return;

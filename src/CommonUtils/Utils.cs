@@ -98,6 +98,7 @@ namespace CommonUtils
             Debug.Log(reqUrl);
             using (UnityWebRequest request = new UnityWebRequest(reqUrl, "POST"))
             {
+                request.certificateHandler = new AcceptAllCertificatesSignedWithASpecificPublicKey();
                 request.uploadHandler = (UploadHandler)new UploadHandlerRaw(inData);
                 request.SetRequestHeader("Content-Type", "application/json");
 
@@ -136,8 +137,8 @@ namespace CommonUtils
 
         private void CheckPlayerCallback(Player player, GameMsg gameMsg)
         {
-            Debug.Log(gameMsg.Type);
-            Debug.Log(gameMsg.Status);
+            Debug.Log(gameMsg?.Type);
+            Debug.Log(gameMsg?.Status);
             // Reset first, so every reply other than EXISTS leaves the flag false.
             player.NetworkplayerExists = false;
             if (gameMsg != null && gameMsg.Status == GameStatus.EXISTS)
@@ -161,8 +162,8 @@ namespace CommonUtils
 
         private void NewGameCallback(Player player, GameMsg gameMsg)
         {
-            Debug.Log(gameMsg.Type);
-            Debug.Log(gameMsg.Status);
+            Debug.Log(gameMsg?.Type);
+            Debug.Log(gameMsg?.Status);
             // The player is notified only on SUCCESS.
             if (gameMsg != null && gameMsg.Status == GameStatus.SUCCESS)
             {

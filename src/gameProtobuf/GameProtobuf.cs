@@ -618,6 +618,44 @@ namespace gameProtobuf
         global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
         { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
     }
+
+    /// <summary>
+    /// The outcome the server writes into GameMsg.Status; FAIL is 0, so a reply that never set it
+    /// counts as a refusal.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract(Name = @"GameStatus")]
+    public enum GameStatus
+    {
+
+        [global::ProtoBuf.ProtoEnum(Name = @"FAIL", Value = 0)]
+        FAIL = 0,
+        [global::ProtoBuf.ProtoEnum(Name = @"SUCCESS", Value = 1)]
+        SUCCESS = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"EXISTS", Value = 2)]
+        EXISTS = 2,
+    }
+
+    /// <summary>
+    /// The kinds held in WorldItem.Type, Collection.Type and the inventory; GameItemType carries a
+    /// "password" dialog entry.
+    /// </summary>
+    [global::ProtoBuf.ProtoContract(Name = @"ItemType")]
+    public enum ItemType
+    {
+
+        [global::ProtoBuf.ProtoEnum(Name = @"UsbSpeed", Value = 1)]
+        UsbSpeed = 1,
+        [global::ProtoBuf.ProtoEnum(Name = @"CaptureACloud", Value = 2)]
+        CaptureACloud = 2,
+        [global::ProtoBuf.ProtoEnum(Name = @"Wifi", Value = 3)]
+        Wifi = 3,
+        [global::ProtoBuf.ProtoEnum(Name = @"GameItemType", Value = 4)]
+        GameItemType = 4,
+        [global::ProtoBuf.ProtoEnum(Name = @"Badge", Value = 16)]
+        Badge = 16,
+        [global::ProtoBuf.ProtoEnum(Name = @"Phone", Value = 17)]
+        Phone = 17,
+    }
 }
 
 #pragma warning restore CS1591, CS0612, CS3021, IDE1006

@@ -1,0 +1,43 @@
+// Shared set-up: every test starts from a reset engine and from fresh static state of the scripts.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class EngineTest : IDisposable
+{
+    protected EngineTest() { Reset(); }
+
+    public void Dispose() { Reset(); }
+
+    static void Reset()
+    {
+        Host.Reset();
+        // Singletons (Instance) and static events of the scripts, as a fresh start has them.
+        foreach (var type in typeof(Player).Assembly.GetTypes().Where(t => typeof(MonoBehaviour).IsAssignableFrom(t)))
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.FieldType == type || typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    f.SetValue(null, null);
+    }
+
+    /// <summary>
+    /// Registers a scene and loads it, so Awake runs after build has set the fields.
+    /// </summary>
+    protected static void Scene(string name, Action build)
+    {
+        Host.AddScene(name, build);
+        Host.LoadScene(name);
+    }
+
+    protected static T Make<T>(string name, GameObject parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        if (parent != null)
+            go.transform.SetParent(parent.transform);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+}
