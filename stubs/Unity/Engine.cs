@@ -10,7 +10,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -360,10 +359,11 @@ namespace UnityEngine
             }
             if (IsStandIn(type))
             {
-                var copy = RuntimeHelpers.GetUninitializedObject(type);
-                var fresh = Activator.CreateInstance(type, true);
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    f.SetValue(copy, f.IsNotSerialized ? f.GetValue(fresh) : CopyValue(f.GetValue(value), map));
+                var copy = Activator.CreateInstance(type, true);
+                for (var t = type; t != typeof(object); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsNotSerialized)
+                            f.SetValue(copy, CopyValue(f.GetValue(value), map));
                 return copy;
             }
             return value;
