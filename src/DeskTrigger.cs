@@ -56,7 +56,9 @@ public class DeskTrigger : MonoBehaviour
 
     public void resetMainCamera()
     {
-        MainCamera = GameObject.FindGameObjectWithTag("PlayerCamera");
+        // StartCamera turned the camera off, and the tag search skips inactive objects.
+        if (MainCamera == null)
+            MainCamera = GameObject.FindGameObjectWithTag("PlayerCamera");
 
         VirtualCamera.SetActive(false);
         MainCamera.SetActive(true);

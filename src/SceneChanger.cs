@@ -183,21 +183,20 @@ public class SceneChanger : MonoBehaviour
             return;
         }
 
-        // save items on current scene
-        // find all world item children and change scene
-        GameObject wim = GameObject.FindWithTag("WorldItemManager");
-        if (wim != null)
-        {
-            WorldItemManager c = wim.GetComponent<WorldItemManager>();
-            c.SaveChildren();
-        }
-
         foreach (SceneMapping s in sceneMapping)
         {
             if (s.previousScene == currentScene)
             {
                 if (targetName == s.previousTarget || targetTag == s.previousTarget)
                 {
+                    // save items on current scene
+                    // find all world item children and change scene
+                    GameObject wim = GameObject.FindWithTag("WorldItemManager");
+                    if (wim != null)
+                    {
+                        WorldItemManager c = wim.GetComponent<WorldItemManager>();
+                        c.SaveChildren();
+                    }
                     SetPrevScene();
                     SetPrevTarget(targetName, targetTag);
                     StartCoroutine(LoadLevel(s.currentScene));

@@ -507,6 +507,9 @@ namespace UnityEngine
             Time.frameCount++;
             foreach (var b in LiveBehaviours().Where(b => !b.started))
             {
+                // One that an earlier Start of this frame turned off waits, as Unity defers it.
+                if (!b.isActiveAndEnabled)
+                    continue;
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine)
                     StartCoroutine((MonoBehaviour)b, routine);

@@ -39,6 +39,7 @@ namespace UnityStandIn
         /// </summary>
         public static GameObject Prefab(Func<GameObject> build)
         {
+            bool outer = Engine.buildingPrefab;
             Engine.buildingPrefab = true;
             try
             {
@@ -46,7 +47,7 @@ namespace UnityStandIn
             }
             finally
             {
-                Engine.buildingPrefab = false;
+                Engine.buildingPrefab = outer;
             }
         }
 
