@@ -360,10 +360,7 @@ namespace UnityEngine
             if (IsStandIn(type))
             {
                 var copy = Activator.CreateInstance(type, true);
-                for (var t = type; t != typeof(object); t = t.BaseType)
-                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsNotSerialized)
-                            f.SetValue(copy, CopyValue(f.GetValue(value), map));
+                CopyFields(value, copy, map);
                 return copy;
             }
             return value;
