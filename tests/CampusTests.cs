@@ -41,27 +41,19 @@ public class CampusTests : EngineTest, System.IDisposable
 
     static GameObject Child(string name, GameObject parent = null) { return Make<Transform>(name, parent).gameObject; }
 
-    // Every public Button field gets a child button named after it, as the scene wires them.
-    static void Buttons(Component c)
-    {
-        foreach (var f in c.GetType().GetFields().Where(f => f.FieldType == typeof(Button)))
-            f.SetValue(c, Make<Button>(f.Name, c.gameObject));
-    }
-
     // The GameUI: main menu, help, dialog panel and the inventory with its nine slots.
     GameObject Ui()
     {
         var ui = new GameObject("GameUI") { tag = "GameUI" };
-        Buttons(gui = ui.AddComponent<GameUIManager>());
-        Buttons(dialog = ui.AddComponent<DialogManager>());
-        dialog.textDisplay = Make<Text>("Text", ui);
+        Wire(gui = ui.AddComponent<GameUIManager>());
+        Wire(dialog = ui.AddComponent<DialogManager>());
         dialog.DialogMenu = Child("Dialog", ui);
-        Buttons(menu = Make<MainMenuManager>("Mainmenu", ui));
+        Wire(menu = Make<MainMenuManager>("Mainmenu", ui));
         gui.MainMenu = menu.gameObject;
         var help = Make<HelpMenuManager>("HelpMenu", ui);
-        Buttons(help);
+        Wire(help);
         gui.HelpMenu = menu.HelpMenu = help.gameObject;
-        Buttons(inv = Make<InventoryManager>("Inventory", ui));
+        Wire(inv = Make<InventoryManager>("Inventory", ui));
         inv.tag = "Inventory";
         gui.InventoryMenu = inv.gameObject;
         inv.prefabPhoneObject = phone;

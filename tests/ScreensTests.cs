@@ -3,7 +3,6 @@
 // behaviour the engine calls, in objects laid out as the scene holds them.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Cinemachine;
 using gameProtobuf;
 using UnityEngine;
@@ -36,16 +35,6 @@ public class ScreensTests : EngineTest
             go.tag = tag;
         go.SetActive(active);
         return go;
-    }
-
-    // The widgets a screen's Inspector holds: one child per unset UI field, named after the field.
-    static T Wire<T>(T screen, GameObject parent = null) where T : Component
-    {
-        var make = typeof(EngineTest).GetMethod("Make", BindingFlags.NonPublic | BindingFlags.Static);
-        foreach (var f in typeof(T).GetFields())
-            if (f.FieldType.Namespace == "UnityEngine.UI" && !f.FieldType.IsArray && f.GetValue(screen) == null)
-                f.SetValue(screen, make.MakeGenericMethod(f.FieldType).Invoke(null, new object[] { f.Name, parent ?? screen.gameObject }));
-        return screen;
     }
 
     static void Result(Text result, string text, Color color)

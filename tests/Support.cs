@@ -33,6 +33,16 @@ public abstract class EngineTest : IDisposable
         Host.LoadScene(name);
     }
 
+    // The widgets a screen's Inspector holds: one child per unset UI field, named after the field.
+    protected static T Wire<T>(T screen, GameObject parent = null) where T : Component
+    {
+        var make = typeof(EngineTest).GetMethod("Make", BindingFlags.NonPublic | BindingFlags.Static);
+        foreach (var f in typeof(T).GetFields())
+            if (f.FieldType.Namespace == "UnityEngine.UI" && !f.FieldType.IsArray && f.GetValue(screen) == null)
+                f.SetValue(screen, make.MakeGenericMethod(f.FieldType).Invoke(null, new object[] { f.Name, parent ?? screen.gameObject }));
+        return screen;
+    }
+
     protected static T Make<T>(string name, GameObject parent = null) where T : Component
     {
         var go = new GameObject(name);
