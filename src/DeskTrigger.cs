@@ -1,6 +1,7 @@
 /*
  * When a Player-tagged object with ThirdPersonMovement enters, marks it as at the keyboard and
- * subscribes StartCamera to its DeskEvent. Leaving undoes both and restores the player camera.
+ * subscribes StartCamera to its DeskEvent. Leaving undoes both, drops a menu not yet shown and
+ * restores the player camera.
  * StartCamera swaps the tagged player camera for a Cinemachine virtual camera aimed at
  * FollowTarget, then shows the computer menu two seconds later.
  */
@@ -90,6 +91,7 @@ public class DeskTrigger : MonoBehaviour
             {
                 thirdPersonMovement.isAtKeyboard = false;
                 thirdPersonMovement.DeskEvent -= StartCamera;
+                StopAllCoroutines();
                 resetMainCamera();
             }
         }

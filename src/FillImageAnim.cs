@@ -29,6 +29,12 @@ public class FillImageAnim : MonoBehaviour
         Invoke("Delay", 0.2f);
     }
 
+    private void OnDisable()
+    {
+        // A fill cut short by disabling would be read as the target on the next enable.
+        loadingFill.fillAmount = defaultFill;
+    }
+
     private void Delay()
     {
         StartCoroutine(loading());

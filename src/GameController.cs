@@ -43,7 +43,7 @@ public class GameController : MonoBehaviour
     void InitGame()
     {
         // Init Player
-        var posTarget = InitPlayerPosition.transform;
+        var posTarget = InitPlayerPosition != null ? InitPlayerPosition.transform : null;
         if (posTarget != null)
         {
             gamePlayer = Instantiate(playerPrefab,

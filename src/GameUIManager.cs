@@ -49,6 +49,11 @@ public class GameUIManager : MonoBehaviour
     {
         SceneManager.sceneLoaded += GameUIOnSceneLoaded;
     }
+
+    void OnDisable()
+    {
+        SceneManager.sceneLoaded -= GameUIOnSceneLoaded;
+    }
     
     void GameUIOnSceneLoaded(Scene scene, LoadSceneMode mode)
     {

@@ -153,11 +153,11 @@ public class InventoryManager : MonoBehaviour
         var target = LookupItem(InventoryItems[index]);
         Debug.Log("DropItem LookupItem");
         var mapping = (InventoryDisplayMapping)target;
-        InventoryItems.RemoveAt(index);
-        Debug.Log("DropItem RemoveAt");
-
         var player = GameObject.FindWithTag("Player");
         if (player == null) return;
+
+        InventoryItems.RemoveAt(index);
+        Debug.Log("DropItem RemoveAt");
 
         var prefabInstance = Instantiate(mapping.prefabObject,
             new Vector3(player.transform.position.x, player.transform.position.y + 0.5f, player.transform.position.z),
@@ -165,7 +165,8 @@ public class InventoryManager : MonoBehaviour
         prefabInstance.transform.localScale = new Vector3(mapping.scale, mapping.scale, mapping.scale);
 
         var WorldItemPool = GameObject.FindWithTag("InstanceWorldItems");
-        prefabInstance.transform.parent = WorldItemPool.transform;
+        if (WorldItemPool != null)
+            prefabInstance.transform.parent = WorldItemPool.transform;
         Debug.Log("DropItem ShiftSlots");
         ShiftSlots();
     }

@@ -61,6 +61,15 @@ public class MainMenuManager : MonoBehaviour
             });
         }
     }
+
+    void OnDestroy()
+    {
+        Player.OnCheck -= OnPlayerCheck;
+        Player.OnNewGameCreate -= OnNewGame;
+        Player.OnLoadGame -= OnLoadGame;
+        Player.OnSaveGame -= OnSaveGame;
+    }
+
     // Start is called before the first frame update
     void Start()
     {

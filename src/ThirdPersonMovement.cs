@@ -61,7 +61,7 @@ public class ThirdPersonMovement : MonoBehaviour {
         var sceneChangeObject = GameObject.FindWithTag("SceneChanger");
         if (sceneChangeObject != null) {
             Instance.sceneChanger = sceneChangeObject.GetComponent<SceneChanger>();
-            Instance.sceneChanger.SpawnEvent += SetSpawnPoint;
+            Instance.sceneChanger.SpawnEvent += Instance.SetSpawnPoint;
         }
         PlayerSpawned = false;
     }
@@ -99,7 +99,10 @@ public class ThirdPersonMovement : MonoBehaviour {
     void Update() {
         if (PlayerSpawned) {
             Debug.Log(base.gameObject.GetInstanceID() + " LateUpdate SetSpawnPoint" + gameObject.transform.position.ToString() + " " + SpawnPoint.ToString());
+            // The controller keeps its own position while enabled, so it is turned off for the move.
+            controller.enabled = false;
             gameObject.transform.position = SpawnPoint;
+            controller.enabled = true;
             PlayerSpawned = false;
         }
 

@@ -83,6 +83,10 @@ public class WorldItemManager : MonoBehaviour {
         SceneManager.sceneLoaded += this.OnSceneLoaded;
     }
 
+    void OnDisable() {
+        SceneManager.sceneLoaded -= this.OnSceneLoaded;
+    }
+
   
     /// <summary>
     /// Entries are chosen by the active scene's name, not by the scene argument.
@@ -132,7 +136,6 @@ public class WorldItemManager : MonoBehaviour {
             // Kinds with no prefab are skipped silently, and their entries stay in the list.
             if (itemObject != null) {
                 GameObject newItem = Instantiate(itemObject, state.position, state.rotation);
-                newItem.transform.localScale = state.localScale;
     
     
                 // Without an InstanceWorldItems object the item stays at the scene root, where
@@ -141,6 +144,8 @@ public class WorldItemManager : MonoBehaviour {
                 if (children != null) {
                     newItem.transform.parent = children.transform;
                 }
+                // Parenting keeps the world scale, so the saved local scale is set after it.
+                newItem.transform.localScale = state.localScale;
             }
         }
     }

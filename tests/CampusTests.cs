@@ -189,13 +189,20 @@ public class CampusTests : EngineTest, System.IDisposable
         Assert.Same(SceneChanger.Instance.gameObject, gc.SceneChanger);
         Assert.Same(WorldItemManager.Instance.gameObject, gc.WorldItemManager);
         Assert.Same(net, gc.networkPlayer);
+        // A later scene's copy, with no InitPlayerPosition, places its player at the origin and
+        // leaves nothing of its own listening once it is gone.
         GameController dup = null;
-        Host.AddScene("GameMain", () => dup = Object.Instantiate(gc));
+        Host.AddScene("GameMain", () => { dup = Object.Instantiate(gc); dup.InitPlayerPosition = null; });
         SceneManager.LoadSceneAsync("GameMain");
-        Host.Frames(3);
+        Host.Frames(2);
+        Assert.Equal(Vector3.zero, dup.gamePlayer.transform.position);
+        Host.Frame();
         Assert.Same(gc, GameController.Instance);
         Assert.All(made, go => Assert.True(go));
         Assert.True(dup == null && dup.gamePlayer == null && dup.GameUI == null && dup.WorldItemManager == null);
+        Assert.Single(Capture(() => net.SaveGameReceive(true)).Split('\n'), line => line == "Gamesave Success!");
+        SceneManager.LoadSceneAsync("GameMain");
+        Host.Frames(3);
     }
 
     [Fact]
@@ -208,6 +215,26 @@ public class CampusTests : EngineTest, System.IDisposable
         Assert.Equal(new Vector3(5, 0, 5), SceneChanger.Instance.spawnPoint);
         At(5, 5, player);
         Assert.Equal("Building 10 Floor 1", Object.FindObjectOfType<SceneUI>().SceneNameDisplay.text);
+    }
+
+    [Fact]
+    public void APlayerCopyInALaterSceneLeavesTheSpawnToThePersistingPlayer()
+    {
+        Scene("Boot", () => Walker());
+        Host.Frame();
+        var first = player;
+        Host.AddScene("GameMain", () =>
+        {
+            Walker();
+            Make<SceneChanger>("SceneChanger").tag = "SceneChanger";
+            Spot("bldg_10_enter", 1).AddComponent<OuterDoorTrigger>();
+        });
+        Host.AddScene("bldg_10_floor_1_scene", () => Spot("Arrival", 5).tag = "OuterDoor");
+        Host.LoadScene("GameMain");
+        Host.Frame();
+        Host.Enter(GameObject.Find("bldg_10_enter"), first);
+        Host.Frames(3);
+        At(5, 5, first);
     }
 
     [Fact]
@@ -326,6 +353,12 @@ public class CampusTests : EngineTest, System.IDisposable
         Assert.Same(phoneIcon, Icon(1));
         Assert.Same(usbIcon, Icon(2));
         Assert.False(Slot(3).Find("ExitButton").gameObject.activeSelf);
+        // With no player to drop it at, the item stays.
+        var holder = GameObject.Find("Player");
+        holder.SetActive(false);
+        Host.Click(Slot(1).Find("ExitButton").gameObject);
+        Assert.Equal(new[] { 0, 17, 1 }, inv.InventoryItems);
+        holder.SetActive(true);
         Host.Click(Slot(1).Find("ExitButton").gameObject);
         Host.Frame();
         var dropped = GameObject.FindWithTag("InstanceWorldItems").transform.GetChild(0);

@@ -41,22 +41,6 @@ public class NetworkTests : EngineTest
         return url.TrimEnd('/');
     }
 
-    static string Capture(Action action)
-    {
-        var output = Console.Out;
-        var text = new StringWriter();
-        Console.SetOut(text);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(output);
-        }
-        return text.ToString();
-    }
-
     static GameObject Find(string name) { return GameObject.Find(name); }
 
     static Player NetworkPlayer { get { return NetworkClient.connection.identity.GetComponent<Player>(); } }
@@ -124,8 +108,10 @@ public class NetworkTests : EngineTest
         Assert.Equal(1, checks);
         Assert.False(Find("LoadGameBtn").GetComponent<Button>().interactable);
 
+        // The request runs beside the frames: the click returns before the reply.
         Host.Click(Find("NewGameBtn"));
-        Host.Frames(3);
+        Assert.Null(NetworkPlayer.playerPkg);
+        Host.Frames(4);
         Assert.Equal("Ada", NetworkPlayer.playerPkg.PlayerData.Name);
         Assert.Equal("GameMain", SceneManager.GetActiveScene().name);
         var spawn = Find("NewGame").transform.Find("SpawnEnter").position;
@@ -145,7 +131,7 @@ public class NetworkTests : EngineTest
         var created = NetworkPlayer.playerPkg;
         created.PlayerData.PasswordManager.Add("hunter2");
         Host.Click(Find("HelpBtn"));
-        string log = Capture(() => Host.Click(Find("SaveGameBtn")));
+        string log = Capture(() => { Host.Click(Find("SaveGameBtn")); Host.Frames(2); });
         Assert.Contains("Gamesave Success!", log);
         Assert.NotSame(created, NetworkPlayer.playerPkg);
 
@@ -174,7 +160,7 @@ public class NetworkTests : EngineTest
         Assert.Equal(0, saves);
 
         NetworkPlayer.playerPkg = new PlayerPackage();
-        string log = Capture(() => Host.Click(Find("SaveGameBtn")));
+        string log = Capture(() => { Host.Click(Find("SaveGameBtn")); Host.Frames(2); });
         Assert.Contains("Gamesave Fail!", log);
         Assert.Equal(1, saves);
     }
@@ -186,12 +172,13 @@ public class NetworkTests : EngineTest
         string url = "http://127.0.0.1:" + FreePort() + "/";
         garbage.Prefixes.Add(url);
         garbage.Start();
+        byte[] reply = { 0x0A, 0xFF, 0xFF };
         Task.Run(() =>
         {
             while (garbage.IsListening)
             {
                 var context = garbage.GetContext();
-                context.Response.OutputStream.Write(new byte[] { 0x0A, 0xFF, 0xFF }, 0, 3);
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
                 context.Response.Close();
             }
         });
@@ -200,10 +187,16 @@ public class NetworkTests : EngineTest
         Login(NewId(), url.TrimEnd('/'));
         Host.Click(Find("NewGameBtn"));
         Host.Frames(3);
-        garbage.Stop();
         Assert.False(exists);
         Assert.Null(NetworkPlayer.playerPkg);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        // A SUCCESS whose package can't be decoded still reaches the player, with no package.
+        reply = Utils.ProtoSerialize(new GameMsg { Status = GameStatus.SUCCESS, Data = reply });
+        Host.Click(Find("NewGameBtn"));
+        Host.Frames(3);
+        garbage.Stop();
+        Assert.Null(NetworkPlayer.playerPkg);
+        Assert.Equal("GameMain", SceneManager.GetActiveScene().name);
         Assert.Empty(Host.Errors);
     }
 

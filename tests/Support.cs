@@ -43,6 +43,22 @@ public abstract class EngineTest : IDisposable
         return screen;
     }
 
+    protected static string Capture(Action action)
+    {
+        var output = Console.Out;
+        var text = new System.IO.StringWriter();
+        Console.SetOut(text);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(output);
+        }
+        return text.ToString();
+    }
+
     protected static T Make<T>(string name, GameObject parent = null) where T : Component
     {
         var go = new GameObject(name);

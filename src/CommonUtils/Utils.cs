@@ -1,10 +1,10 @@
 /*
  * Sends protobuf-encoded player data to the game logic server as an HTTP POST and passes the
  * decoded reply back to a Player. Each public action serializes its input, builds a
- * QueryGameLogicServer iterator with an endpoint name and a callback, and steps that iterator
- * until it ends. The reply body is decoded as a GameMsg. For new, load and save, the callback
- * decodes its Data bytes as a PlayerPackage, stores it on player.playerPkg, then notifies the
- * player. Encoding and decoding errors are logged and turned into null.
+ * QueryGameLogicServer iterator with an endpoint name and a callback, and runs that iterator as a
+ * coroutine on the player. The reply body is decoded as a GameMsg. For new, load and save, the
+ * callback decodes its Data bytes as a PlayerPackage, stores it on player.playerPkg, then notifies
+ * the player. Encoding and decoding errors are logged and turned into null.
  */
 using System;
 using System.Collections;
@@ -130,9 +130,9 @@ namespace CommonUtils
             Debug.Log("CheckPlayer");
             var msg = ProtoSerialize(playerData);
             var it = QueryGameLogicServer(player, "check-player", msg, CheckPlayerCallback);
-            // MoveNext is called repeatedly on the calling thread, so this method returns only
-            // after the request has finished and any callback has run.
-            while (it.MoveNext()) { }
+            // The engine advances the request between frames, so the iterator runs as a coroutine
+            // and this method returns at once; the callback runs in a later frame.
+            player.StartCoroutine(it);
         }
 
         private void CheckPlayerCallback(Player player, GameMsg gameMsg)
@@ -157,7 +157,7 @@ namespace CommonUtils
             Debug.Log("NewGame");
             var msg = ProtoSerialize(playerData);
             var it = QueryGameLogicServer(player, "new-player", msg, NewGameCallback);
-            while (it.MoveNext()) { }
+            player.StartCoroutine(it);
         }
 
         private void NewGameCallback(Player player, GameMsg gameMsg)
@@ -169,7 +169,7 @@ namespace CommonUtils
             {
                 PlayerPackage pkg = ProtoDeserialize<PlayerPackage>(gameMsg.Data);
                 player.playerPkg = pkg;
-                Debug.Log(player.playerPkg.PlayerData.Name);
+                Debug.Log(player.playerPkg?.PlayerData.Name);
                 player.CreateNewGameReceive(pkg);
             }
         }
@@ -179,7 +179,7 @@ namespace CommonUtils
             Debug.Log("LoadGame");
             var msg = ProtoSerialize(playerData);
             var it = QueryGameLogicServer(player, "load-game", msg, LoadGameCallback);
-            while (it.MoveNext()) { }
+            player.StartCoroutine(it);
         }
 
         private void LoadGameCallback(Player player, GameMsg gameMsg)
@@ -190,7 +190,7 @@ namespace CommonUtils
                 Debug.Log(gameMsg.Status);
                 PlayerPackage pkg = ProtoDeserialize<PlayerPackage>(gameMsg.Data);
                 player.playerPkg = pkg;
-                Debug.Log(player.playerPkg.PlayerData.Name);
+                Debug.Log(player.playerPkg?.PlayerData.Name);
                 player.LoadGameReceive();
             }
         }
@@ -215,7 +215,7 @@ namespace CommonUtils
             };
             byte[] msg = ProtoSerialize(gameMsg);
             var it = QueryGameLogicServer(player, "save-game", msg, SaveGameCallback);
-            while (it.MoveNext()) { }
+            player.StartCoroutine(it);
         }
 
         private void SaveGameCallback(Player player, GameMsg gameMsg)
@@ -227,7 +227,7 @@ namespace CommonUtils
                 // The package the server returns replaces the local one.
                 PlayerPackage pkg = ProtoDeserialize<PlayerPackage>(gameMsg.Data);
                 player.playerPkg = pkg;
-                Debug.Log(player.playerPkg.PlayerData.Name);
+                Debug.Log(player.playerPkg?.PlayerData.Name);
                 player.SaveGameReceive(true);
             }
             else

@@ -274,6 +274,8 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
+
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
 
@@ -304,6 +306,11 @@ namespace UnityEngine
     public class UnityException : Exception
     {
         public UnityException(string message) : base(message) { }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     [Flags]

@@ -27,6 +27,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string, AsyncOperation)>();
+        static readonly List<(System.Threading.Tasks.Task task, AsyncOperation op)> pendingRequests = new List<(System.Threading.Tasks.Task, AsyncOperation)>();
         internal static string activeScene = "";
         internal static bool building, buildingPrefab;
 
@@ -43,6 +44,7 @@ namespace UnityEngine
             invokes.Clear();
             pendingDestroy.Clear();
             pendingLoads.Clear();
+            pendingRequests.Clear();
             activeScene = "";
             building = buildingPrefab = false;
         }
@@ -178,6 +180,8 @@ namespace UnityEngine
 
         internal static void SetActive(GameObject go, bool value)
         {
+            if (go.destroyed)
+                throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (go.active == value)
                 return;
             if (value)
@@ -484,6 +488,14 @@ namespace UnityEngine
             co.readyTime = co.routine.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0f;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
+
+        /// <summary>
+        /// A web request's operation is done only between frames, as the engine's loop hands it
+        /// on; the frame lasts until the requests sent in it are answered, so a run repeats.
+        /// </summary>
+        internal static void AwaitRequest(System.Threading.Tasks.Task task, AsyncOperation op) { pendingRequests.Add((task, op)); }
+
         internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
             invokes.Add((owner, method, Time.time + time));
@@ -511,6 +523,9 @@ namespace UnityEngine
                 if (Call(b, "Start") is IEnumerator routine)
                     StartCoroutine((MonoBehaviour)b, routine);
             }
+            // The physics step takes the transforms as they now stand.
+            foreach (var c in objects.Where(Live).SelectMany(go => go.components.OfType<CharacterController>()))
+                c.Sync();
             foreach (var b in LiveBehaviours())
                 Call(b, "FixedUpdate");
             foreach (var b in LiveBehaviours().Where(b => b.started))
@@ -529,6 +544,12 @@ namespace UnityEngine
 
         internal static void EndOfFrame()
         {
+            foreach (var (task, op) in pendingRequests.ToList())
+            {
+                task.Wait();
+                op.Finish();
+            }
+            pendingRequests.Clear();
             foreach (var (name, op) in pendingLoads.ToList())
             {
                 pendingLoads.RemoveAt(0);

@@ -1,8 +1,8 @@
 /*
  * Stand-in for UnityWebRequest, written for this project's scripts: the request really goes out
- * over HTTP (HttpClient) in the background while SendWebRequest's operation reports isDone. For
- * https the server certificate's bytes go to the request's certificateHandler, and a refusal fails
- * the request. Not Unity's code.
+ * over HTTP (HttpClient) in the background, and the engine's loop marks SendWebRequest's operation
+ * done at the end of the frame it was sent in. For https the server certificate's bytes go to the
+ * request's certificateHandler, and a refusal fails the request. Not Unity's code.
  */
 using System;
 using System.Collections.Generic;
@@ -78,7 +78,7 @@ namespace UnityEngine.Networking
         {
             var op = new UnityWebRequestAsyncOperation();
             result = Result.InProgress;
-            Task.Run(async () =>
+            Engine.AwaitRequest(Task.Run(async () =>
             {
                 try
                 {
@@ -89,8 +89,7 @@ namespace UnityEngine.Networking
                     result = Result.ConnectionError;
                     error = e.GetBaseException().Message;
                 }
-                op.Finish();
-            });
+            }), op);
             return op;
         }
 

@@ -79,13 +79,35 @@ namespace UnityEngine
     public class BoxCollider : Collider { }
 
     /// <summary>
-    /// Move shifts the transform by the motion; whether it stands on ground is the host's to say.
+    /// Move shifts the controller by the motion from where physics holds it, and the transform
+    /// follows; physics takes the transform's place only before each frame's physics step and when
+    /// the controller is enabled. Whether it stands on ground is the host's to say.
     /// </summary>
     public class CharacterController : Collider
     {
+        Vector3? physicsPosition;
+        bool isEnabled = true;
+
         public bool isGrounded { get; internal set; }
 
-        public void Move(Vector3 motion) { transform.position += motion; }
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (value && !isEnabled)
+                    Sync();
+                isEnabled = value;
+            }
+        }
+
+        internal void Sync() { physicsPosition = transform.position; }
+
+        public void Move(Vector3 motion)
+        {
+            physicsPosition = (physicsPosition ?? transform.position) + motion;
+            transform.position = physicsPosition.Value;
+        }
     }
 
     public enum ForceMode
