@@ -10,6 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -27,7 +28,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<(string name, AsyncOperation op)> pendingLoads = new List<(string, AsyncOperation)>();
-        static readonly List<(System.Threading.Tasks.Task task, AsyncOperation op)> pendingRequests = new List<(System.Threading.Tasks.Task, AsyncOperation)>();
+        static readonly List<(Task task, AsyncOperation op)> pendingRequests = new List<(Task, AsyncOperation)>();
         internal static string activeScene = "";
         internal static bool building, buildingPrefab;
 
@@ -494,7 +495,7 @@ namespace UnityEngine
         /// A web request's operation is done only between frames, as the engine's loop hands it
         /// on; the frame lasts until the requests sent in it are answered, so a run repeats.
         /// </summary>
-        internal static void AwaitRequest(System.Threading.Tasks.Task task, AsyncOperation op) { pendingRequests.Add((task, op)); }
+        internal static void AwaitRequest(Task task, AsyncOperation op) { pendingRequests.Add((task, op)); }
 
         internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
