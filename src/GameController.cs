@@ -46,10 +46,7 @@ public class GameController : MonoBehaviour
         var posTarget = InitPlayerPosition != null ? InitPlayerPosition.transform : null;
         if (posTarget != null)
         {
-            gamePlayer = Instantiate(playerPrefab,
-                new Vector3(posTarget.position.x, posTarget.position.y, posTarget.position.z),
-                new Quaternion(posTarget.rotation.x, posTarget.rotation.y, posTarget.rotation.z, posTarget.rotation.w)
-            );
+            gamePlayer = Instantiate(playerPrefab, posTarget.position, posTarget.rotation);
         }
         else
         {

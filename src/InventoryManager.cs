@@ -21,7 +21,7 @@ public class InventoryManager : MonoBehaviour
     public GameObject prefabPhoneObject;
     public Sprite prefabPhoneIcon;
 
-    public InventoryManager.InventoryDisplayMapping[] InventoryMapping;
+    public InventoryDisplayMapping[] InventoryMapping;
 
     public List<int> InventoryItems = new List<int> { 0 };
 

@@ -236,8 +236,8 @@ public class SceneChanger : MonoBehaviour
         {
             return;
         }
-        Instance.spawnPoint = spawnTransform.gameObject.transform.position;
+        Instance.spawnPoint = spawnTransform.position;
         sceneLoaded = true;
-        Instance.SpawnEvent?.Invoke(spawnTransform.gameObject.transform.position);
+        Instance.SpawnEvent?.Invoke(spawnTransform.position);
     }
 }

@@ -98,7 +98,7 @@ public class ThirdPersonMovement : MonoBehaviour {
 
     void Update() {
         if (PlayerSpawned) {
-            Debug.Log(base.gameObject.GetInstanceID() + " LateUpdate SetSpawnPoint" + gameObject.transform.position.ToString() + " " + SpawnPoint.ToString());
+            Debug.Log(gameObject.GetInstanceID() + " LateUpdate SetSpawnPoint" + gameObject.transform.position.ToString() + " " + SpawnPoint.ToString());
             // The controller keeps its own position while enabled, so it is turned off for the move.
             controller.enabled = false;
             gameObject.transform.position = SpawnPoint;

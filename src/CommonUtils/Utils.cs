@@ -99,7 +99,7 @@ namespace CommonUtils
             using (UnityWebRequest request = new UnityWebRequest(reqUrl, "POST"))
             {
                 request.certificateHandler = new AcceptAllCertificatesSignedWithASpecificPublicKey();
-                request.uploadHandler = (UploadHandler)new UploadHandlerRaw(inData);
+                request.uploadHandler = new UploadHandlerRaw(inData);
                 request.SetRequestHeader("Content-Type", "application/json");
 
                 DownloadHandlerBuffer handler = new DownloadHandlerBuffer();
