@@ -31,11 +31,11 @@ public class InventoryManager : MonoBehaviour
     {
         InventoryMapping = new InventoryDisplayMapping[]
         {
-            new("usb", 1, prefabUsbObject, prefabUsbIcon, 20f, 40f, 0.4f),
-            new("cloud", 2, prefabCloudObject, prefabCloudIcon, 40f, 24f, 0.4f),
-            new("wifi", 3, prefabWifiObject, prefabWifiIcon, 35f, 40f, 0.2f),
-            new("badge", 16, prefabBadgeObject, prefabBadgeIcon, 40f, 40f, 0.2f),
-            new("phone", 17, prefabPhoneObject, prefabPhoneIcon, 25f, 40f, 0.2f)
+            new("usb", (int)gameProtobuf.ItemType.UsbSpeed, prefabUsbObject, prefabUsbIcon, 20f, 40f, 0.4f),
+            new("cloud", (int)gameProtobuf.ItemType.CaptureACloud, prefabCloudObject, prefabCloudIcon, 40f, 24f, 0.4f),
+            new("wifi", (int)gameProtobuf.ItemType.Wifi, prefabWifiObject, prefabWifiIcon, 35f, 40f, 0.2f),
+            new("badge", (int)gameProtobuf.ItemType.Badge, prefabBadgeObject, prefabBadgeIcon, 40f, 40f, 0.2f),
+            new("phone", (int)gameProtobuf.ItemType.Phone, prefabPhoneObject, prefabPhoneIcon, 25f, 40f, 0.2f)
         };
     }
 
@@ -46,7 +46,7 @@ public class InventoryManager : MonoBehaviour
             CloseMenu();
         });
 
-        AddItem(17);
+        AddItem((int)gameProtobuf.ItemType.Phone);
         
         gameObject.SetActive(false);
     }

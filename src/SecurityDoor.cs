@@ -38,7 +38,7 @@ public class SecurityDoor : MonoBehaviour
             List<int> items = inventory.InventoryItems;
             foreach (int item in items)
             {
-                if (item == 16) // access card
+                if (item == (int)gameProtobuf.ItemType.Badge) // access card
                 {
                     securityBlocker.SetActive(false);
                     return;
