@@ -12,12 +12,12 @@ public class SceneChanger : MonoBehaviour
         public string previousTarget;
         public string currentScene;
         public string currentTarget;
-        public SceneMapping(string w, string x, string y, string z)
+        public SceneMapping(string previousScene, string previousTarget, string currentScene, string currentTarget)
         {
-            previousScene = w;
-            previousTarget = x;
-            currentScene = y;
-            currentTarget = z;
+            this.previousScene = previousScene;
+            this.previousTarget = previousTarget;
+            this.currentScene = currentScene;
+            this.currentTarget = currentTarget;
         }
     }
 

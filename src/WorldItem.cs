@@ -70,10 +70,10 @@ public class WorldItem : MonoBehaviour {
     }
 
     private void GetNetworkPlayer() {
-        var handoffObject = GameObject.FindGameObjectWithTag("NetworkPlayer");
+        var networkPlayerObject = GameObject.FindGameObjectWithTag("NetworkPlayer");
 
-        if (handoffObject != null) {
-            player = handoffObject.GetComponent<Player>();
+        if (networkPlayerObject != null) {
+            player = networkPlayerObject.GetComponent<Player>();
         }
     }
 
@@ -84,13 +84,13 @@ public class WorldItem : MonoBehaviour {
     }
 
     private void GetInventory() {
-        GameObject handoffObject = GameObject.FindGameObjectWithTag("GameUI");
-        if (handoffObject != null) {
+        GameObject gameUI = GameObject.FindGameObjectWithTag("GameUI");
+        if (gameUI != null) {
             // Inactive children are searched too; if several carry the Inventory tag, the last one
             // found wins.
-            foreach (Transform handoffChild in handoffObject.GetComponentsInChildren<Transform>(true)) {
-                if (handoffChild.gameObject.tag == "Inventory") {
-                    inventory = handoffChild.gameObject.GetComponent<InventoryManager>();
+            foreach (Transform child in gameUI.GetComponentsInChildren<Transform>(true)) {
+                if (child.gameObject.tag == "Inventory") {
+                    inventory = child.gameObject.GetComponent<InventoryManager>();
                 }
             }
         }
